@@ -1,0 +1,50 @@
+namespace sellarex
+{
+	using System;
+	using System.Web;
+	using System.Web.UI.WebControls;
+	using System.Web.UI.HtmlControls;
+
+	/// <summary>
+	///		logout 的摘要说明。
+	/// </summary>
+	public class logout : System.Web.UI.Page
+	{
+		private void Page_Load(object sender, System.EventArgs e)
+		{
+			Response.Cookies["jusername"].Value="";
+			Response.Cookies["jusername"].Expires=new DateTime(1979, 10, 1);
+
+			Response.Cookies["jpassword"].Value="";
+			Response.Cookies["jpassword"].Expires=new DateTime(1979, 10, 1);
+	
+			Response.Cookies["jpower"].Value="";
+			Response.Cookies["jpower"].Expires=new DateTime(1979, 10, 1);
+
+			Response.Cookies["jhidden"].Value="";
+			Response.Cookies["jhidden"].Expires=new DateTime(1979, 10, 1);
+			
+			Response.Redirect("index.aspx");
+		}
+
+		#region Web 窗体设计器生成的代码
+		override protected void OnInit(EventArgs e)
+		{
+			//
+			// CODEGEN: 该调用是 ASP.NET Web 窗体设计器所必需的。
+			//
+			InitializeComponent();
+			base.OnInit(e);
+		}
+		
+		/// <summary>
+		///		设计器支持所需的方法 - 不要使用代码编辑器修改
+		///		此方法的内容。
+		/// </summary>
+		private void InitializeComponent()
+		{    
+			this.Load += new System.EventHandler(this.Page_Load);
+		}
+		#endregion
+	}
+}

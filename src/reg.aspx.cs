@@ -1,0 +1,38 @@
+namespace sellarex
+{
+	using System;
+	using System.Web;
+	using System.Web.UI.WebControls;
+	using System.Web.UI.HtmlControls;
+
+	/// <summary>
+	///		reg 的摘要说明。
+	/// </summary>
+	public class reg : System.Web.UI.Page
+	{
+		protected System.DateTime dtStartTime = System.DateTime.Now;    //取得页面开始时间
+		protected int intRunTime;    //运行时间
+
+		private void Page_Load(object sender, System.EventArgs e)
+		{
+		}
+
+		override protected void OnInit(EventArgs e)
+		{
+			//
+			// CODEGEN: 该调用是 ASP.NET Web 窗体设计器所必需的。
+			//
+			InitializeComponent();
+			base.OnInit(e);
+		}
+		
+		/// <summary>
+		/// 设计器支持所需的方法 - 不要使用代码编辑器修改
+		/// 此方法的内容。
+		/// </summary>
+		private void InitializeComponent()
+		{    
+			this.Load += new System.EventHandler(this.Page_Load);
+		}
+	}
+}
