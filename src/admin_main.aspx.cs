@@ -5,7 +5,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using System.Data.SqlClient;
-using sellarex.sql;
 using System.Data.OleDb;
 
 namespace sellarex

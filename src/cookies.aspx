@@ -1,0 +1,1 @@
+﻿<%@ Page language="c#" Codebehind="cookies.aspx.cs" AutoEventWireup="false" Inherits="sellarex.cookies" %>

@@ -1,0 +1,1 @@
+﻿<%@ Page language="c#" Codebehind="logout.aspx.cs" AutoEventWireup="false" Inherits="sellarex.logout" %>
