@@ -264,7 +264,8 @@ namespace sellarex
 			bool success=true;
 			try 
 			{
-				cmd5.ExecuteNonQuery();
+				if (OleDbsql!="")
+					cmd5.ExecuteNonQuery();
 				cmd6.ExecuteNonQuery();
 				if (System.Convert.ToString(Request.QueryString["checkbox"])!="checkbox")
 					cmd7.ExecuteNonQuery();

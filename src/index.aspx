@@ -6,7 +6,8 @@
 <h1>论坛首页</h1>
 <skin:index runat="server" />
 <h3>论坛统计</h3>
-<!--#include file="Writerfile1.aspx"-->
-<!--#include file="Writerfile2.aspx"-->
+<%-- Read on each request: Mono does not recompile a page when a file it includes changes. --%>
+<%= System.IO.File.ReadAllText(Server.MapPath("Writerfile1.aspx"), System.Text.Encoding.GetEncoding("gb2312")) %>
+<%= System.IO.File.ReadAllText(Server.MapPath("Writerfile2.aspx"), System.Text.Encoding.GetEncoding("gb2312")) %>
 </body>
 </html>

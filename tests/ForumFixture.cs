@@ -73,8 +73,9 @@ public sealed class ForumFixture : IDisposable
 
     public void Dispose()
     {
-        server.Kill(true);
-        server.WaitForExit();
+        Process.Start("kill", "-TERM " + server.Id).WaitForExit();
+        if (!server.WaitForExit(10000))
+            server.Kill(true);
         Directory.Delete(Root, true);
     }
 
@@ -157,4 +158,16 @@ public sealed class Browser
         all.AddRange(fields);
         return Post(url, all.ToArray());
     }
+}
+
+public static class ForumData
+{
+    public static long Board(this ForumFixture forum) =>
+        (long)forum.Db("INSERT INTO forum_2 (f2_caption) VALUES ('board') RETURNING f2_id");
+
+    public static long Topic(this ForumFixture forum, long board, string author, string subject, string now = "2020-01-01 10:00:00") =>
+        (long)forum.Db("INSERT INTO forum_3 (f3_motif,f3_content,f3_name,f3_sy,f3_now) VALUES ($0,$0,$1,$2,$3) RETURNING f3_id", subject, author, board, now);
+
+    public static long Reply(this ForumFixture forum, long board, long topic, string author, string content) =>
+        (long)forum.Db("INSERT INTO forum_4 (f4_motif,f4_content,f4_name,f4_sy1,f4_sy2) VALUES ('re',$0,$1,$2,$3) RETURNING f4_id", content, author, board, topic);
 }
