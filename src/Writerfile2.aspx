@@ -1,2 +1,0 @@
-<table width='100%' border='0' cellspacing='0' cellpadding='0'><tr> 
-<td width='50%'>共有<strong>3</strong>位会员</td><td width='50%'>新进来宾 <a href='user_infor.aspx?u_user=carol' target=_blank><b>carol</b></a></td></tr></table>
