@@ -74,7 +74,7 @@ namespace sellarex
 			if (b)
 			{}
 			else
-			    Response.Redirect("index.asp");
+			    Response.Redirect("index.aspx");
 		}
 
 		#region Web 窗体设计器生成的代码

@@ -46,10 +46,10 @@ namespace sellarex
 			else
 			{Response.Redirect("logine.aspx");}    
 			s1 = System.Web.Security.FormsAuthentication.HashPasswordForStoringInConfigFile(Request.Form["passold"].ToString().Trim(), "MD5");//对密码进行全md5加密   
-			s2=s1.Substring(8,s1.Length-16).ToLower();//对密码进行半字节加密
+			s2=s1.Substring(8,s1.Length-16);//对密码进行半字节加密
 			
 			newpass1 = System.Web.Security.FormsAuthentication.HashPasswordForStoringInConfigFile(Request.Form["passnew"].ToString().Trim(), "MD5");//对密码进行全md5加密   
-			newpass=newpass1.Substring(8,newpass1.Length-16).ToLower();//对密码进行半字节加密
+			newpass=newpass1.Substring(8,newpass1.Length-16);//对密码进行半字节加密
 
 			conn = new OleDbConnection(System.Configuration.ConfigurationSettings.AppSettings["cnFriends.ConnectionString"]);
 			sql = "SELECT u_pass  from userinfo where u_user=?";

@@ -41,12 +41,13 @@ public sealed class ForumFixture : IDisposable
         server.ErrorDataReceived += (s, e) => { };
         server.BeginOutputReadLine();
         server.BeginErrorReadLine();
+        // bbstat.aspx reads the database, so the forum has made it from the schema script once it answers.
         using var client = new HttpClient();
         for (var until = DateTime.Now.AddMinutes(5); ; Thread.Sleep(1000))
         {
             try
             {
-                if (client.GetAsync(BaseUrl + "index.aspx").Result.StatusCode == HttpStatusCode.OK)
+                if (client.GetAsync(BaseUrl + "bbstat.aspx").Result.StatusCode == HttpStatusCode.OK)
                     break;
             }
             catch (AggregateException) when (DateTime.Now < until && !server.HasExited) { }
@@ -82,7 +83,7 @@ public sealed class ForumFixture : IDisposable
     // Runs SQL on the forum's database file; returns the first column of the first row.
     public object Db(string sql, params object[] values)
     {
-        using var connection = new SqliteConnection("Data Source=" + Path.Combine(Root, "App_Data", "forum.mdb") + ";Default Timeout=30");
+        using var connection = new SqliteConnection("Data Source=" + Path.Combine(Root, "App_Data", "forum.mdb") + ";Mode=ReadWrite;Default Timeout=30");
         connection.Open();
         using var command = new SqliteCommand(sql, connection);
         for (int i = 0; i < values.Length; i++)
