@@ -11,7 +11,7 @@ dotnet build "$here/src/forum.csproj" -nologo -v q -clp:ErrorsOnly
 if [ "$WEBROOT" != "$here/src" ]; then mkdir -p "$WEBROOT/bin" && cp "$here"/src/bin/*.dll "$WEBROOT/bin/"; fi
 
 run=$(mktemp -d)
-mkdir -p "$run/logs"
+mkdir -p "$run/logs" && chmod 755 "$run"
 cat > "$run/nginx.conf" <<CONF
 daemon off;
 pid $run/nginx.pid;

@@ -61,9 +61,10 @@ namespace sellarex
 				newname=newname.Replace(" ","");//将空格换为空
 				newname=newname.Replace("-","");//去掉“-”
 				newname=newname.Replace(":","");//去掉“:”
+				newname=newname.Replace("/","");//去掉“/”
 				Random ran=new Random();
 				double Number=ran.NextDouble()*10000000000000;//10的13次方的随机数
-				newname=newname+Number.ToString().Substring(0,Number.ToString().LastIndexOf("."))+strFileExt;//Number三LastIndexOf点之间的字符区间substring
+				newname=newname+((long)Number).ToString()+strFileExt;//取Number的整数部分
 				string f=("\\"+newname+"");
 			
 				oldpath=oldpath+f;

@@ -5,7 +5,7 @@
 <h1>用户控制面板：<%= Server.HtmlEncode(usercookies) %></h1>
 <p><a href="index.aspx">论坛首页</a> | <a href="user_board_message.aspx">收件箱</a> | <a href="messagesend.aspx">发短消息</a> |
 <a href="user_board_favord.aspx">收藏夹</a> | <a href="user_board_post.aspx">我的帖子</a> | <a href="user_board_inforup.aspx">修改资料</a> |
-<a href="user_board_passup.aspx">修改密码</a></p>
+<a href="user_board_passup.aspx">修改密码</a> | <a href="user_board_upload.aspx">上传头像</a></p>
 <p><%= messagejudge %></p>
 <table border="1">
 <tr><td>Email</td><td><%= Server.HtmlEncode(dsPending.Tables[0].Rows[0]["u_Email"].ToString()) %></td></tr>

@@ -96,10 +96,11 @@ namespace sellarex
 				newname=newname.Replace(" ","");
 				newname=newname.Replace("-","");
 				newname=newname.Replace(":","");
+				newname=newname.Replace("/","");
 				Random random1=new Random();  
 				double d1=random1.NextDouble();//浮点数,   
 				double d2=d1*10000000000000d;//扩大积,   
-				newname=newname+d2.ToString().Substring(0,d2.ToString().LastIndexOf("."))+strFileExt; 
+				newname=newname+((long)d2).ToString()+strFileExt; 
 				string filetail = "\\"+newname+"";
 				serverFile=serverFile+filetail; 
 				if (File.Exists(serverFile)==true)
@@ -139,7 +140,7 @@ namespace sellarex
 							
 				}
 					
-				else Response.Redirect("index.asp");
+				else Response.Redirect("index.aspx");
 				}
 				else
 				Label1.Text="<font color=red>1、上传支持格式：GIF,JPG，JPEG。<br>2、文件不能大于15K。<a href='user_board_imageupload.aspx'><font color=red>重新上传..</font></a></font>";

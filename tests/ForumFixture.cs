@@ -122,7 +122,7 @@ public sealed class Browser
 
     public string Cookie(string name) => Cookies.GetCookies(client.BaseAddress)[name]?.Value;
 
-    private string Send(HttpRequestMessage request)
+    public string Send(HttpRequestMessage request)
     {
         using HttpResponseMessage response = client.Send(request);
         Url = response.RequestMessage.RequestUri.PathAndQuery;
