@@ -99,6 +99,13 @@ public sealed class ForumFixture : IDisposable
         return name;
     }
 
+    public Browser LoggedIn(string user, string password = "secret1")
+    {
+        var browser = new Browser(this);
+        browser.Login(user, password);
+        return browser;
+    }
+
     public static string Hash(string password) =>
         Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes(password))).Substring(8, 16);
 }

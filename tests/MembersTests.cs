@@ -9,13 +9,6 @@ namespace Forum.Tests;
 [Collection("forum")]
 public class MembersTests(ForumFixture forum)
 {
-    private Browser LoggedIn(string user, string password = "secret1")
-    {
-        var browser = new Browser(forum);
-        browser.Login(user, password);
-        return browser;
-    }
-
     // Posts the page's multipart server form with one file, clicking the named submit button.
     private static string Upload(Browser browser, string url, string button, string fileName, byte[] data)
     {
@@ -37,7 +30,7 @@ public class MembersTests(ForumFixture forum)
             forum.AddUser("filler");
         string linked = forum.AddUser("linked");
         forum.Db("UPDATE userinfo SET u_Homepage='http://linked.example.cn', u_Oicq='12345', u_post=100000 WHERE u_User=$0", linked);
-        var browser = LoggedIn(plain);
+        var browser = forum.LoggedIn(plain);
         string first = browser.Get("new_user.aspx?user=u_id");
         Assert.Matches(linked + "</a></td>\\s*<td>新手上路</td><td>100000</td><td></td>\\s*<td><a href=http://linked.example.cn target=_blank><font color=red>访问</font></a></td><td><a href=[^>]*ln=12345 target=_blank>12345</a></td>", first);
         Assert.DoesNotContain(plain, first);
@@ -54,7 +47,7 @@ public class MembersTests(ForumFixture forum)
         forum.Topic(board, user, "profiled topic");
         forum.Db("INSERT INTO user_f2 (umf2_id,um_name) VALUES ($0,$1)", board, user);
         forum.Db("UPDATE userinfo SET u_post=4, u_postdel=1 WHERE u_User=$0", user);
-        string html = LoggedIn(forum.AddUser("visitor")).Get("user_infor.aspx?u_user=" + user);
+        string html = forum.LoggedIn(forum.AddUser("visitor")).Get("user_infor.aspx?u_user=" + user);
         Assert.Contains("<td>新手上路</td>", html);
         Assert.Contains("profiled topic", html);
         Assert.Contains($"<a href=\"maintable.aspx?f2_id={board}\">版块 {board} 版主</a>", html);
@@ -65,7 +58,7 @@ public class MembersTests(ForumFixture forum)
     public void AvatarUploadReplacesTheOldOneAndRefusesOtherFiles()
     {
         string user = forum.AddUser("avatar");
-        var browser = LoggedIn(user);
+        var browser = forum.LoggedIn(user);
         Assert.Contains("文件上传成功", Upload(browser, "user_board_imageupload.aspx", "Upload", "me.gif", Gif));
         string first = (string)forum.Db("SELECT u_images FROM userinfo WHERE u_User=$0", user);
         Assert.True(File.Exists(Path.Combine(forum.Root, "webdesign", "userupload", first)));

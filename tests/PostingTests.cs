@@ -13,13 +13,6 @@ public class PostingTests(ForumFixture forum)
             "u_question", "q", "u_result", "r", "u_Email", "a@b.cn", "u_Address", "", "u_Oicq", "0", "u_icq", "", "u_Occupation", "",
             "u_Homepage", "http://", "u_Signature", "", "sex", "u_msn1", "Button1", "注册");
 
-    private Browser LoggedIn(string user, string password = "secret1")
-    {
-        var browser = new Browser(forum);
-        browser.Login(user, password);
-        return browser;
-    }
-
     [Fact]
     public void RegisterAddsTheMemberAndRefusesATakenName()
     {
@@ -29,7 +22,7 @@ public class PostingTests(ForumFixture forum)
         Assert.Equal("/adduser_havier.aspx", browser.Url);
         Assert.Contains("新进来宾 <a href='user_infor.aspx?u_user=" + name, new Browser(forum).Get("index.aspx"));
         Assert.Equal("女", forum.Db("SELECT u_msn FROM userinfo WHERE u_User=$0", name));
-        LoggedIn(name, "pw1234").Get("user_board.aspx");
+        forum.LoggedIn(name, "pw1234").Get("user_board.aspx");
         Register(browser, name.ToUpper());
         Assert.Equal("/checkout.aspx", browser.Url);
     }
@@ -39,7 +32,7 @@ public class PostingTests(ForumFixture forum)
     {
         string user = forum.AddUser("poster");
         long board = forum.Board();
-        var browser = LoggedIn(user);
+        var browser = forum.LoggedIn(user);
         browser.Post("add_articleto.aspx", "subject", "my first topic", "content", "hello", "f3_face", "1", "f3_name", user, "f3_sy", board.ToString(), "f3_html", "");
         Assert.Equal("/add_articleto.aspx", browser.Url);
         Assert.Contains("my first topic", browser.Get("maintable.aspx?f2_id=" + board));
@@ -59,7 +52,7 @@ public class PostingTests(ForumFixture forum)
         long board = forum.Board();
         long older = forum.Topic(board, author, "older topic", "2020-01-01 10:00:00");
         forum.Topic(board, author, "newer topic", "2021-01-01 10:00:00");
-        var browser = LoggedIn(replier);
+        var browser = forum.LoggedIn(replier);
         string form = browser.Get($"reply_article.aspx?f3_id={older}&f2_id={board}&reply=2");
         Assert.Contains("[quote][b]以下是引用" + author, form);
         browser.Post("reply_articleto.aspx", "subject", "re", "content", "my answer", "f3_face", "1", "f3_name", replier, "f2_sy", board.ToString(), "f3_sy", older.ToString(), "f3_html", "");
@@ -78,14 +71,14 @@ public class PostingTests(ForumFixture forum)
         long board = forum.Board();
         long topic = forum.Topic(board, author, "to edit");
         long reply = forum.Reply(board, topic, author, "reply to edit");
-        var browser = LoggedIn(author);
+        var browser = forum.LoggedIn(author);
         Assert.Contains("to edit", browser.Get("edit_article.aspx?f3_id=" + topic));
         browser.Post("edit_articleto.aspx", "f3_id", topic.ToString(), "subject", "edited", "content", "new text", "f3_face", "2");
         Assert.StartsWith("new text[color=#FF0000]——该主题被作者于", (string)forum.Db("SELECT f3_content FROM forum_3 WHERE f3_id=$0", topic));
         Assert.Contains("reply to edit", browser.Get($"edit_replyarticle.aspx?f4_id={reply}&f3_id={topic}"));
         browser.Post("edit_replyarticleto.aspx", "f4_id", reply.ToString(), "subject", "re", "content", "new reply", "f3_face", "2");
         Assert.StartsWith("new reply[color=#FF0000]——该回复被作者于", (string)forum.Db("SELECT f4_content FROM forum_4 WHERE f4_id=$0", reply));
-        var other = LoggedIn(forum.AddUser("other"));
+        var other = forum.LoggedIn(forum.AddUser("other"));
         other.Get("edit_article.aspx?f3_id=" + topic);
         Assert.Equal("/power_error.aspx", other.Url);
         other.Post("edit_articleto.aspx", "f3_id", topic.ToString(), "subject", "hack", "content", "hack");
@@ -99,7 +92,7 @@ public class PostingTests(ForumFixture forum)
         long board = forum.Board();
         forum.Topic(board, author, "plain topic", "2021-01-01 10:00:00");
         long topic = forum.Topic(board, author, "moderated topic");
-        var admin = LoggedIn("admin", "admin123");
+        var admin = forum.LoggedIn("admin", "admin123");
         string Act(int type, string extra = "") =>
             admin.Get($"doarticle_close.aspx?f3_id={topic}&f2_id={board}&type={type}&action=action&title=reason&content=&checkbox=checkbox{extra}");
         Assert.Contains("总固顶《moderated topic》", admin.Get($"doarticle_close.aspx?f3_id={topic}&f2_id={board}&type=7"));
@@ -119,7 +112,7 @@ public class PostingTests(ForumFixture forum)
         Act(4);
         Assert.DoesNotContain("moderated topic", admin.Get("maintable.aspx?f2_id=" + board));
         Assert.Equal(5L, forum.Db("SELECT count(*) FROM log WHERE l_announceid=$0 AND l_touser=$1", topic, author));
-        var other = LoggedIn(forum.AddUser("ordinary"));
+        var other = forum.LoggedIn(forum.AddUser("ordinary"));
         other.Get($"doarticle_close.aspx?f3_id={topic}&f2_id={board}&type=1");
         Assert.Equal("/power_error.aspx", other.Url);
     }
@@ -131,7 +124,7 @@ public class PostingTests(ForumFixture forum)
         string author = forum.AddUser("replied");
         long topic = forum.Topic(board, author, "with reply");
         long reply = forum.Reply(board, topic, author, "bad reply");
-        var admin = LoggedIn("admin", "admin123");
+        var admin = forum.LoggedIn("admin", "admin123");
         Assert.Contains("回复删除", admin.Get($"doarticle_reply.aspx?type=12&f4_id={reply}&f2_id={board}"));
         admin.Get($"doarticle_reply.aspx?type=12&f4_id={reply}&f2_id={board}&action=action&title=spam&content=&checkbox=checkbox");
         Assert.Equal($"/doarticle_closeto.aspx?f2_id={board}", admin.Url);
@@ -145,7 +138,7 @@ public class PostingTests(ForumFixture forum)
         long board = forum.Board();
         forum.Topic(board, author, "needle in a haystack");
         forum.Topic(board, "admin", "something else");
-        var browser = LoggedIn(author);
+        var browser = forum.LoggedIn(author);
         string byTitle = browser.Get($"query_article.aspx?type=2&f2_id={board}&title=NEEDLE");
         Assert.Contains("needle in a haystack", byTitle);
         Assert.DoesNotContain("something else", byTitle);

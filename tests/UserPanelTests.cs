@@ -7,13 +7,6 @@ namespace Forum.Tests;
 [Collection("forum")]
 public class UserPanelTests(ForumFixture forum)
 {
-    private Browser LoggedIn(string user, string password = "secret1")
-    {
-        var browser = new Browser(forum);
-        browser.Login(user, password);
-        return browser;
-    }
-
     private long Message(string to, string title, string from = "admin") =>
         (long)forum.Db("INSERT INTO forum_5 (p_take,p_send,p_title,p_content) VALUES ($0,$1,$2,'body') RETURNING p_id", to, from, title);
 
@@ -28,7 +21,7 @@ public class UserPanelTests(ForumFixture forum)
             Message(user, "note" + i + "_");
             forum.Topic(board, user, "subject" + i + "_");
         }
-        string html = LoggedIn(user).Get("user_board.aspx");
+        string html = forum.LoggedIn(user).Get("user_board.aspx");
         Assert.Contains("panel@example.cn", html);
         Assert.Contains("您的收件箱中有新的短消息<b>( 6 )</b>封", html);
         Assert.Contains("note6_", html);
@@ -41,7 +34,7 @@ public class UserPanelTests(ForumFixture forum)
     public void SendingAMessageChecksTheRecipientAndLength()
     {
         string sender = forum.AddUser("sender"), recipient = forum.AddUser("recipient");
-        var browser = LoggedIn(sender);
+        var browser = forum.LoggedIn(sender);
         Assert.Contains("您的短消息已经成功发送", browser.Post("messagesucess.aspx", "jtake", recipient, "jtitle", "hello", "jcontent", "how are you"));
         Assert.Equal(sender, forum.Db("SELECT p_send FROM forum_5 WHERE p_take=$0 AND p_title='hello'", recipient));
         Assert.Contains("收件人不存在", browser.Post("messagesucess.aspx", "jtake", "nobody-here", "jtitle", "hello", "jcontent", "x"));
@@ -55,7 +48,7 @@ public class UserPanelTests(ForumFixture forum)
         string user = forum.AddUser("reader"), other = forum.AddUser("stranger");
         long first = Message(user, "first note"), second = Message(user, "second note"), third = Message(user, "third note");
         long foreign = Message(other, "not yours");
-        var browser = LoggedIn(user);
+        var browser = forum.LoggedIn(user);
         Assert.Contains("third note", browser.Get("user_board_message.aspx"));
         Assert.Contains("body", browser.Get("user_board_messagedetail.aspx?p_id=" + first));
         Assert.Equal(1L, forum.Db("SELECT p_yn FROM forum_5 WHERE p_id=$0", first));
@@ -72,7 +65,7 @@ public class UserPanelTests(ForumFixture forum)
     {
         string user = forum.AddUser("collector");
         long topic = forum.Topic(forum.Board(), "admin", "worth keeping");
-        var browser = LoggedIn(user);
+        var browser = forum.LoggedIn(user);
         Assert.Contains("本帖子已经收入您在论坛的收藏夹", browser.Get("user_favordadd.aspx?f3_id=" + topic));
         Assert.Contains("该帖子已经被添加到收藏夹中", browser.Get("user_favordadd.aspx?f3_id=" + topic));
         Assert.Contains("worth keeping", browser.Get("user_board_favord.aspx"));
@@ -88,7 +81,7 @@ public class UserPanelTests(ForumFixture forum)
         long board = forum.Board();
         for (int i = 1; i <= 12; i++)
             forum.Topic(board, user, "mine" + i + "_");
-        var browser = LoggedIn(user);
+        var browser = forum.LoggedIn(user);
         string first = browser.Get("user_board_post.aspx");
         Assert.Contains("mine12_", first);
         Assert.DoesNotContain("mine1_", first);
@@ -102,7 +95,7 @@ public class UserPanelTests(ForumFixture forum)
     public void ProfileChangesShowAfterwards()
     {
         string user = forum.AddUser("profile");
-        var browser = LoggedIn(user);
+        var browser = forum.LoggedIn(user);
         Assert.Contains("name=\"uoicq\" value=\"0\"", browser.Get("user_board_inforup.aspx"));
         browser.Post("user_board_inforupdo.aspx", "umale", "女", "uemail", "new@example.cn", "uaddress", "Beijing", "uoicq", "12345",
             "uicq", "", "uopp", "teacher", "uhome", "http://example.cn", "usign", "hi");
@@ -117,11 +110,11 @@ public class UserPanelTests(ForumFixture forum)
     public void PasswordChangeNeedsTheOldPassword()
     {
         string user = forum.AddUser("password");
-        var browser = LoggedIn(user);
+        var browser = forum.LoggedIn(user);
         Assert.Contains("密码修改失败", browser.Post("user_board_passupdo.aspx", "passold", "wrong", "passnew", "next1"));
         Assert.Contains("密码修改成功", browser.Post("user_board_passupdo.aspx", "passold", "secret1", "passnew", "next1"));
-        LoggedIn(user, "next1");
+        forum.LoggedIn(user, "next1");
         Assert.Contains("用户名或密码错误", new Browser(forum).Login(user, "secret1"));
-        Assert.Equal("/logininfor.aspx", LoggedIn(user, "next1").Url);
+        Assert.Equal("/logininfor.aspx", forum.LoggedIn(user, "next1").Url);
     }
 }
