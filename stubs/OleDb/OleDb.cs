@@ -149,7 +149,7 @@ namespace System.Data.OleDb
 					File.Move(Path + ".new", Path);
 				}
 			}
-			using (SqliteConnection connection = new SqliteConnection("Data Source=" + Path + ";Default Timeout=30"))
+			using (SqliteConnection connection = new SqliteConnection("Data Source=" + Path))
 			{
 				connection.Open();
 				using (SqliteCommand busy = new SqliteCommand("PRAGMA busy_timeout=30000", connection))
