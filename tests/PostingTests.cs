@@ -33,9 +33,10 @@ public class PostingTests(ForumFixture forum)
         string user = forum.AddUser("poster");
         long board = forum.Board();
         var browser = forum.LoggedIn(user);
-        browser.Post("add_articleto.aspx", "subject", "my first topic", "content", "hello", "f3_face", "1", "f3_name", user, "f3_sy", board.ToString(), "f3_html", "");
+        browser.Post("add_articleto.aspx", "subject", "my first topic", "content", "内容一，<b>粗体</b>", "f3_face", "1", "f3_name", user, "f3_sy", board.ToString(), "f3_html", "");
         Assert.Equal("/add_articleto.aspx", browser.Url);
         Assert.Contains("my first topic", browser.Get("maintable.aspx?f2_id=" + board));
+        Assert.Equal("内容一，<b>粗体</b>", forum.Db("SELECT f3_content FROM forum_3 WHERE f3_motif='my first topic'"));
         Assert.Equal(1L, forum.Db("SELECT f2_topicnum FROM forum_2 WHERE f2_id=$0", board));
         Assert.Equal(1L, forum.Db("SELECT u_post FROM userinfo WHERE u_User=$0", user));
         Assert.Contains("主题总数：<b>" + forum.Db("SELECT sum(f2_topicnum) FROM forum_2") + "</b>", browser.Get("index.aspx"));
