@@ -86,6 +86,8 @@ namespace sellarex
 			cmd1.Parameters.Add(new OleDbParameter("?",u_user1.Text));
 			cmd1.Connection.Open();
 			System.Data.OleDb.OleDbDataReader dr = cmd1.ExecuteReader();
+			try
+			{
 			if (dr.Read())
 			{
 				Response.Redirect("checkout.aspx");
@@ -144,15 +146,22 @@ namespace sellarex
 				{
 					_Conn.Close();
 				}
-				Response.Cookies["jusername"].Value=""+u_user1.Text+"";
-				Response.Cookies["jpassword"].Value=""+s2+"";
-				Response.Cookies["jpower"].Value="42";
-				Response.Cookies["jhidden"].Value="0";
-
 				if(isOK)
+				{
+					Response.Cookies["jusername"].Value=""+u_user1.Text+"";
+					Response.Cookies["jpassword"].Value=Global.LoginSign(""+u_user1.Text+"","42");
+					Response.Cookies["jpower"].Value="42";
+					Response.Cookies["jhidden"].Value="0";
 					Response.Redirect("adduser_havier.aspx");
+				}
 				else
 					lblMessage.Text="Fix the Following errors and retry:";
+			}
+			}
+			finally
+			{
+				dr.Close();
+				conn.Close();
 			}
 		}
 

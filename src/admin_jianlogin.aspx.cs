@@ -70,12 +70,19 @@ namespace sellarex
 			myCommand.Fill(dsuser,"userinfo");  
 			cmd.Connection.Open();
 			OleDbDataReader myData=cmd.ExecuteReader();  
+			try
+			{
 			if(myData.Read())
 			{
 				Session["admjian"]=Convert.ToString(dsuser.Tables[0].Rows[0]["usercount"]);
 				Response.Redirect("admin_main.aspx");
 			}
-			conn.Close();
+			}
+			finally
+			{
+				myData.Close();
+				conn.Close();
+			}
 		}
 	}
 }

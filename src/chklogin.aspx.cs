@@ -36,6 +36,8 @@ namespace sellarex
 			myCommand3.Fill(dsuser,"userinfo");
 			cmd.Connection.Open();
 			System.Data.OleDb.OleDbDataReader dr1=cmd.ExecuteReader();
+			try
+			{
 			if (dr1.Read())
 			{
 				if (System.Convert.ToInt32(dsuser.Tables[0].Rows[0]["u_iflock"])==1)
@@ -49,7 +51,7 @@ namespace sellarex
 					//如果上面值不为零则写入并设置按照指定天数存放否则按照缺省存放
 				Response.Cookies["jusername"].Value=""+Request.Form["username"]+"";
 				Response.Cookies["jusername"].Expires=System.DateTime.Now.AddDays(cookdate);
-				Response.Cookies["jpassword"].Value=""+Request.Form["password"]+"";
+				Response.Cookies["jpassword"].Value=Global.LoginSign(""+Request.Form["username"]+"",Convert.ToString(dsuser.Tables[0].Rows[0]["u_grade"]));
 				Response.Cookies["jpassword"].Expires=System.DateTime.Now.AddDays(cookdate);
 				Response.Cookies["jpower"].Value=Convert.ToString(dsuser.Tables[0].Rows[0]["u_grade"]);
 				Response.Cookies["jpower"].Expires=System.DateTime.Now.AddDays(cookdate);
@@ -60,11 +62,17 @@ namespace sellarex
 				else
 				{//指定不保存cookie则使用缺省值,有关第一种存放方式问题
 					Response.Cookies["jusername"].Value=""+Request.Form["username"]+"";
-					Response.Cookies["jpassword"].Value=""+Request.Form["password"]+"";
+					Response.Cookies["jpassword"].Value=Global.LoginSign(""+Request.Form["username"]+"",Convert.ToString(dsuser.Tables[0].Rows[0]["u_grade"]));
 					Response.Cookies["jpower"].Value=Convert.ToString(dsuser.Tables[0].Rows[0]["u_grade"]);
 					Response.Cookies["jhidden"].Value=""+Request.Form["hidden"]+"";			
 					Response.Redirect("logininfor.aspx");
 				}
+			}
+			}
+			finally
+			{
+				dr1.Close();
+				conn.Close();
 			}
 		}
 

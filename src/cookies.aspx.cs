@@ -24,7 +24,9 @@ namespace sellarex
 				Response.Cookies["jhidden"].Value="0";
 			}
 			Response.Cookies["jhidden"].Expires=System.DateTime.Now.AddDays(365);
-			url=Request.ServerVariables["HTTP_REFERER"].ToString();
+			url=""+Request.ServerVariables["HTTP_REFERER"]+"";
+			if (url=="")
+				url="index.aspx";
 			Response.Redirect(""+url+"");
 
 		}

@@ -106,15 +106,11 @@ namespace sellarex
 			}
 			//在论坛的帖子中显示作者的名字并得到它的等级
 			conn = new System.Data.OleDb.OleDbConnection(System.Configuration.ConfigurationSettings.AppSettings["cnFriends.ConnectionString"]);
-			//按登录时保存的用户名和密码从数据库读取当前用户的等级
-			string passcookie=Request.Cookies["jpassword"]!=null ? Request.Cookies["jpassword"].Value : "";
-			string passhash=System.Web.Security.FormsAuthentication.HashPasswordForStoringInConfigFile(""+passcookie.Trim()+"", "MD5");
-			passhash=passhash.Substring(8,passhash.Length-16);
+			//按登录时保存的用户名(其cookie已由Global验过签名)从数据库读取当前用户的等级
 			DataSet dslogin = new DataSet();
 			System.Data.OleDb.OleDbDataAdapter myCommand4 = 
-				new System.Data.OleDb.OleDbDataAdapter("select u_grade from userinfo where u_User=? and u_pass=?", conn);
+				new System.Data.OleDb.OleDbDataAdapter("select u_grade from userinfo where u_User=?", conn);
 			myCommand4.SelectCommand.Parameters.AddWithValue("?", ""+usercookies+"");
-			myCommand4.SelectCommand.Parameters.AddWithValue("?", passhash);
 			myCommand4.Fill(dslogin,"userinfo");
 			if (dslogin.Tables[0].Rows.Count==0)
 			{

@@ -20,6 +20,7 @@ public class PostingTests(ForumFixture forum)
         var browser = new Browser(forum);
         Register(browser, name);
         Assert.Equal("/adduser_havier.aspx", browser.Url);
+        Assert.NotEqual(ForumFixture.Hash("pw1234"), browser.Cookie("jpassword"));
         Assert.Contains("新进来宾 <a href='user_infor.aspx?u_user=" + name, new Browser(forum).Get("index.aspx"));
         Assert.Equal("女", forum.Db("SELECT u_msn FROM userinfo WHERE u_User=$0", name));
         forum.LoggedIn(name, "pw1234").Get("user_board.aspx");

@@ -26,6 +26,13 @@ public class StartTests(ForumFixture forum)
         Assert.Equal(user, browser.Cookie("jusername"));
         Assert.Equal(1L, forum.Db("SELECT u_loginnum FROM userinfo WHERE u_User=$0", user));
         Assert.Equal(12L, forum.Db("SELECT u_grade FROM userinfo WHERE u_User=$0", user));
+        Assert.NotEqual("secret1", browser.Cookie("jpassword"));
+        var unsigned = new Browser(forum);
+        unsigned.Cookies.Add(new Uri(forum.BaseUrl), new System.Net.Cookie("jusername", user));
+        unsigned.Get("logininfor.aspx");
+        Assert.Equal(1L, forum.Db("SELECT u_loginnum FROM userinfo WHERE u_User=$0", user));
+        unsigned.Get("user_board.aspx");
+        Assert.Equal("/logine.aspx", unsigned.Url);
     }
 
     [Fact]
@@ -59,6 +66,8 @@ public class StartTests(ForumFixture forum)
         Assert.Equal("1", browser.Cookie("jhidden"));
         browser.Get("cookies.aspx?hidden=0", "index.aspx");
         Assert.Equal("0", browser.Cookie("jhidden"));
+        browser.Get("cookies.aspx?hidden=1");
+        Assert.Equal("/index.aspx", browser.Url);
     }
 
     [Fact]

@@ -214,6 +214,10 @@ namespace System.Data.OleDb
 		{
 			return ++row < table.Rows.Count;
 		}
+
+		public void Close()
+		{
+		}
 	}
 
 	public class OleDbCommand
