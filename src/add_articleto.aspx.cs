@@ -52,7 +52,7 @@ namespace sellarex
 			list1.Add(Request.Form["subject"]);
 			list1.Add(Request.Form["content"]);
 			list1.Add(Request.Form["f3_face"]);
-			list1.Add(Request.Form["f3_name"]);
+			list1.Add(Request.Cookies["jusername"].Value);
 			list1.Add(Request.UserHostAddress);
 			list1.Add(Convert.ToInt32(Request.Form["f3_sy"]));
 			if(Request.Form["f3_html"]!="")
@@ -72,12 +72,11 @@ namespace sellarex
 			}
 
 			//添加一条主题++
-			sql="SELECT top 1 f3_id from forum_3  order by f3_id desc";  
+			sql="SELECT top 1 f3_id from forum_3 where f3_name=? order by f3_id desc";  
 			dsPending = new DataSet();
 			OleDbDataAdapter myCommand = new OleDbDataAdapter(sql,_Conn); 
-			myCommand.Fill(dsPending,"forum_3");             
-			lastid=Convert.ToInt32(dsPending.Tables[0].Rows[0]["f3_id"]) + 1   ;
-			OleDbSqlforum = "update [forum_2] set f2_topicnum=f2_topicnum+1,"
+			myCommand.SelectCommand.Parameters.Add(new OleDbParameter("?",Request.Cookies["jusername"].Value));
+			OleDbSqlforum = "update [forum_2] set f2_topicnum=f2_topicnum+1,f2_todaynum=f2_todaynum+1,"
 				+"f2_lastpostuser=?"
 				+",f2_lastposttime=?"
 				+",f2_lasttopic=?"
@@ -87,18 +86,22 @@ namespace sellarex
 			cmd4.Parameters.Add(new OleDbParameter("?",""+Request.Cookies["jusername"].Value+""));
 			cmd4.Parameters.Add(new OleDbParameter("?",DateTime.Now.ToString()));
 			cmd4.Parameters.Add(new OleDbParameter("?",""+Request.Form["subject"]+""));
-			cmd4.Parameters.Add(new OleDbParameter("?",lastid));
+			OleDbParameter lastidpar = cmd4.Parameters.Add(new OleDbParameter("?",lastid));
 			cmd4.Parameters.Add(new OleDbParameter("?",Convert.ToInt32(Request.Form["f3_sy"])));
 
 			OleDbuser = "update [userinfo]  SET u_post=u_post+1,u_money=u_money+2,u_fenshu=u_fenshu+2 where u_user=?";
 			cmd5 = new OleDbCommand (OleDbuser,_Conn);
-			cmd5.Parameters.Add(new OleDbParameter("?",""+Request.Form["f3_name"]+""));
+			cmd5.Parameters.Add(new OleDbParameter("?",""+Request.Cookies["jusername"].Value+""));
 
 			_Conn.Open();
 			bool isOK=true;	
 			try 
 			{
 				_Cmd.ExecuteNonQuery();
+				//新主题插入后再取其编号
+				myCommand.Fill(dsPending,"forum_3");
+				lastid=Convert.ToInt32(dsPending.Tables[0].Rows[0]["f3_id"]);
+				lastidpar.Value=lastid;
 				cmd4.ExecuteNonQuery();
 				cmd5.ExecuteNonQuery();
 			}
@@ -129,13 +132,14 @@ namespace sellarex
 
 			sum2=Convert.ToInt32(dsPending3.Tables[0].Rows[0]["sum2"]);
 
-			sum3=Convert.ToInt32(dsPending3.Tables[0].Rows[0]["sum3"])+1;
+			sum3=Convert.ToInt32(dsPending3.Tables[0].Rows[0]["sum3"]);
 
 			sum4=Convert.ToInt32(dsPending3.Tables[0].Rows[0]["sum4"]);
 
 			sum5=sum1+sum2;
 			
 
+			lock(Application)
 			using(System.IO.StreamWriter sw = new StreamWriter(Server.MapPath("Writerfile1.aspx"),false,System.Text.Encoding.GetEncoding("gb2312")))
 			
 			{

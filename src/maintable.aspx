@@ -25,7 +25,7 @@
 <tr>
 <td><img src="images/<%# JudgeImage(Eval("f3_top").ToString(), Eval("f3_distillate").ToString(), Eval("f3_state").ToString(), (int)Eval("f3_replynum")) %>"></td>
 <td><%# FilterBadWords(Eval("f3_motif").ToString()) %></td>
-<td><a href="user_infor.aspx?u_user=<%# Eval("f3_name") %>"><%# Eval("f3_name") %></a></td>
+<td><a href="user_infor.aspx?u_user=<%# Server.UrlEncode(Eval("f3_name").ToString()) %>"><%# Server.HtmlEncode(Eval("f3_name").ToString()) %></a></td>
 <td><%# Eval("f3_replynum") %></td>
 <td><%# GetReply(Eval("f3_replyname")) %></td>
 <td><%# Eval("f3_now") %></td>

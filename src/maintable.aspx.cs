@@ -53,7 +53,7 @@ namespace sellarex
 			if(Convert.IsDBNull(o)||(string)o=="")
 				return "尚未回复";
 			else
-				return  "<a href='user_infor.aspx?u_user="+o+"' target='_blank'>" + o + "</a>";
+				return  "<a href='user_infor.aspx?u_user="+HttpUtility.UrlEncode((string)o)+"' target='_blank'>" + HttpUtility.HtmlEncode((string)o) + "</a>";
 		}
 
 		public string JudgeImage(string s_1,string s_2,string s_3,int s_4)

@@ -14,7 +14,7 @@
 <tr>
 <td><img src="images/<%# JudgeImage(Eval("f3_top").ToString(), Eval("f3_distillate").ToString(), Eval("f3_state").ToString(), (int)Eval("f3_replynum")) %>"></td>
 <td><a href="reply_article.aspx?f3_id=<%# Eval("f3_id") %>&f2_id=<%# Eval("f3_sy") %>"><%# Eval("f3_motif") %></a></td>
-<td><a href="user_infor.aspx?u_user=<%# Eval("f3_name") %>"><%# Eval("f3_name") %></a></td>
+<td><a href="user_infor.aspx?u_user=<%# Server.UrlEncode(Eval("f3_name").ToString()) %>"><%# Server.HtmlEncode(Eval("f3_name").ToString()) %></a></td>
 <td><%# Eval("f3_replynum") %></td>
 <td><%# GetReply(Eval("f3_replyname")) %></td>
 <td><%# Eval("f3_now") %></td>

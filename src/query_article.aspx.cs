@@ -30,7 +30,7 @@ namespace sellarex
 			if(Convert.IsDBNull(o)||(string)o=="")
 				return "尚未回复";
 			else
-				return  "<a href='user_infor.aspx?u_user="+o+"' target='_blank'>" + o + "</a>";
+				return  "<a href='user_infor.aspx?u_user="+HttpUtility.UrlEncode((string)o)+"' target='_blank'>" + HttpUtility.HtmlEncode((string)o) + "</a>";
 		}
 		//判断图标
 		public string JudgeImage(string s_1,string s_2,string s_3,int s_4)
@@ -88,13 +88,21 @@ namespace sellarex
 					cmd.Parameters.Add("@f3_name",System.Data.OleDb.OleDbType.VarWChar).Value=Convert.ToString(Request.QueryString["f3_name"]);
 					dotitle="论坛搜索";
 				}
+				if(cmd==null)
+					Response.Redirect("announcerror.aspx");
 				conn.Open();
+				try
+				{
 				AspNetPager1.RecordCount=(int)cmd.ExecuteScalar();
+				}
+				finally
+				{
+				conn.Close();
+				}
 				if(AspNetPager1.RecordCount == 0)
 				{
 					message="<tr align=center bgColor=#ffffff height=28><td colSpan=5>未搜索到任何记录</td></tr>";
 				}
-				conn.Close();
 				this.DataBind();
 			}
 		}

@@ -40,6 +40,8 @@ namespace sellarex
 			OleDbDataAdapter myCommand = new OleDbDataAdapter(sql, conn);
 			myCommand.Fill(dsPending, "forum_3");
 			DataBind();
+			if(dsPending.Tables[0].Rows.Count == 0)
+				Response.Redirect("index.aspx");
 
 			f3title = Convert.ToString(dsPending.Tables[0].Rows[0]["f3_motif"]);
 			#region 引用
@@ -60,6 +62,8 @@ namespace sellarex
 				OleDbDataAdapter myCommand1 = new OleDbDataAdapter(sql1, conn);
 				myCommand1.Fill(dsPending1, "forum_4");
 				DataBind();
+				if(dsPending1.Tables[0].Rows.Count == 0)
+					Response.Redirect("index.aspx");
 
 				f3content = Convert.ToString(dsPending1.Tables[0].Rows[0]["f4_content"]);
 				f3name = Convert.ToString(dsPending1.Tables[0].Rows[0]["f4_name"]);

@@ -39,6 +39,7 @@ namespace sellarex
 			if(Request.Cookies["jusername"] == null)
 				Response.Redirect("logine.aspx");
 			string judgecontent = ""+Request.Form["content"]+"";
+			userjudge2 = System.Text.Encoding.Default.GetByteCount(""+Request.Form["subject"]+"");
 			userjudge3 = System.Text.Encoding.Default.GetByteCount(judgecontent);
 			if(userjudge2>50 || userjudge3>16240 || userjudge3==0)
 			{
@@ -54,7 +55,7 @@ namespace sellarex
 			parList1.Add(Request.Form["subject"]);
 			parList1.Add(Request.Form["content"]);
 			parList1.Add(Request.Form["f3_face"]);
-			parList1.Add(Request.Form["f3_name"]);
+			parList1.Add(Request.Cookies["jusername"].Value);
 			parList1.Add(System.Convert.ToInt32(Request.Form["f2_sy"]));
 			parList1.Add(System.Convert.ToInt32(Request.Form["f3_sy"]));
 			parList1.Add(Request.UserHostAddress);
@@ -76,13 +77,13 @@ namespace sellarex
 			OleDbDataAdapter myCommand3 = new OleDbDataAdapter(sql, conn);
 			myCommand3.Fill(dsPending, "forum_3");
 			lastmotif = Convert.ToString(dsPending.Tables[0].Rows[0]["f3_motif"]);
-			OleDbSqlforum = "update [forum_2] set f2_replynum=f2_replynum+1,f2_lastpostuser=?,f2_lastposttime='" + DateTime.Now + "',f2_lastrootid=" + System.Convert.ToInt32(Request.Form["f3_sy"]) + ",f2_lasttopic=? where f2_id=" + System.Convert.ToInt32(Request.Form["f2_sy"]) + "";
+			OleDbSqlforum = "update [forum_2] set f2_replynum=f2_replynum+1,f2_todaynum=f2_todaynum+1,f2_lastpostuser=?,f2_lastposttime='" + DateTime.Now + "',f2_lastrootid=" + System.Convert.ToInt32(Request.Form["f3_sy"]) + ",f2_lasttopic=? where f2_id=" + System.Convert.ToInt32(Request.Form["f2_sy"]) + "";
 			cmd4 = new OleDbCommand(OleDbSqlforum,conn);
 			cmd4.Parameters.Add("?", Request.Cookies["jusername"].Value);
 			cmd4.Parameters.Add("?", "" + lastmotif);
 			OleDbuser = "update [userinfo]  SET u_post=u_post+1,u_money=u_money+1,u_fenshu=u_fenshu+1 where u_user=?";
 			cmd5 = new OleDbCommand(OleDbuser,conn);
-			cmd5.Parameters.Add("?", "" + Request.Form["f3_name"]);
+			cmd5.Parameters.Add("?", "" + Request.Cookies["jusername"].Value);
 			//一起执行的查询
 			conn.Open();//更新这个用户的信息为将回复数量加1，声望加1，现金加1
 			bool exedata = true;
@@ -117,10 +118,12 @@ namespace sellarex
 			DataBind();
 			sum1 = Convert.ToInt32(dsPending3.Tables[0].Rows[0]["sum1"]);
 			sum2 = Convert.ToInt32(dsPending3.Tables[0].Rows[0]["sum2"]);
-			sum3 = Convert.ToInt32(dsPending3.Tables[0].Rows[0]["sum3"])+1;//发新贴当日统计加一
+			sum3 = Convert.ToInt32(dsPending3.Tables[0].Rows[0]["sum3"]);//当日统计已随回复加一
 			sum4 = Convert.ToInt32(dsPending3.Tables[0].Rows[0]["sum4"]);
 			sum5 = sum1 + sum2;
 			System.IO.StreamWriter FSdata;//定义流文件写入状态为sfdata
+			lock(Application)
+			{
 			FSdata = new System.IO.StreamWriter(Server.MapPath("Writerfile1.aspx"),false,System.Text.Encoding.GetEncoding("gb2312"));
 			try	
 			{
@@ -141,6 +144,7 @@ namespace sellarex
 				if(FSdata != null)
 					((IDisposable)FSdata).Dispose();
 			}		
+			}
 			conn.Close();
 			#endregion
 		}

@@ -33,9 +33,12 @@ public class PostingTests(ForumFixture forum)
     {
         string user = forum.AddUser("poster");
         long board = forum.Board();
+        forum.Db("DELETE FROM forum_3 WHERE f3_id=$0", forum.Topic(board, "admin", "deleted topic"));
         var browser = forum.LoggedIn(user);
-        browser.Post("add_articleto.aspx", "subject", "my first topic", "content", "内容一，<b>粗体</b>", "f3_face", "1", "f3_name", user, "f3_sy", board.ToString(), "f3_html", "");
+        browser.Post("add_articleto.aspx", "subject", "my first topic", "content", "内容一，<b>粗体</b>", "f3_face", "1", "f3_name", "admin", "f3_sy", board.ToString(), "f3_html", "");
         Assert.Equal("/add_articleto.aspx", browser.Url);
+        Assert.Equal(user, forum.Db("SELECT f3_name FROM forum_3 WHERE f3_motif='my first topic'"));
+        Assert.Equal(forum.Db("SELECT f3_id FROM forum_3 WHERE f3_motif='my first topic'"), forum.Db("SELECT f2_lastrootid FROM forum_2 WHERE f2_id=$0", board));
         Assert.Contains("my first topic", browser.Get("maintable.aspx?f2_id=" + board));
         Assert.Equal("内容一，<b>粗体</b>", forum.Db("SELECT f3_content FROM forum_3 WHERE f3_motif='my first topic'"));
         Assert.Equal(1L, forum.Db("SELECT f2_topicnum FROM forum_2 WHERE f2_id=$0", board));
@@ -57,8 +60,10 @@ public class PostingTests(ForumFixture forum)
         var browser = forum.LoggedIn(replier);
         string form = browser.Get($"reply_article.aspx?f3_id={older}&f2_id={board}&reply=2");
         Assert.Contains("[quote][b]以下是引用" + author, form);
-        browser.Post("reply_articleto.aspx", "subject", "re", "content", "my answer", "f3_face", "1", "f3_name", replier, "f2_sy", board.ToString(), "f3_sy", older.ToString(), "f3_html", "");
+        browser.Post("reply_articleto.aspx", "subject", "re", "content", "my answer", "f3_face", "1", "f3_name", author, "f2_sy", board.ToString(), "f3_sy", older.ToString(), "f3_html", "");
         Assert.Equal(1L, forum.Db("SELECT f3_replynum FROM forum_3 WHERE f3_id=$0", older));
+        Assert.Equal(replier, forum.Db("SELECT f4_name FROM forum_4 WHERE f4_sy2=$0", older));
+        Assert.Equal(1L, forum.Db("SELECT u_post FROM userinfo WHERE u_User=$0", replier));
         Assert.Equal(replier, forum.Db("SELECT f3_replyname FROM forum_3 WHERE f3_id=$0", older));
         string list = browser.Get("maintable.aspx?f2_id=" + board);
         Assert.True(list.IndexOf("older topic") < list.IndexOf("newer topic"));
@@ -140,10 +145,12 @@ public class PostingTests(ForumFixture forum)
         long board = forum.Board();
         forum.Topic(board, author, "needle in a haystack");
         forum.Topic(board, "admin", "something else");
+        forum.Db("UPDATE forum_3 SET f3_replyname='<i>r</i>' WHERE f3_motif='needle in a haystack'");
         var browser = forum.LoggedIn(author);
         string byTitle = browser.Get($"query_article.aspx?type=2&f2_id={board}&title=NEEDLE");
         Assert.Contains("needle in a haystack", byTitle);
         Assert.DoesNotContain("something else", byTitle);
+        Assert.Contains("&lt;i&gt;r&lt;/i&gt;</a>", byTitle);
         Assert.Contains("needle in a haystack", browser.Get($"query_article.aspx?type=3&f2_id={board}&f3_name={author}"));
         browser.Get($"query_article.aspx?type=2&f2_id={board}&title=");
         Assert.Equal("/announcerror.aspx", browser.Url);

@@ -80,6 +80,7 @@ public class StartTests(ForumFixture forum)
                 "topic" + i + "_", board, new DateTime(2026, 1, i, 10, 0, 0).ToString("yyyy-MM-dd HH:mm:ss"), i == 2 ? 3 : 0);
         forum.Db("INSERT INTO forum_3 (f3_motif,f3_content,f3_name,f3_sy,f3_date) VALUES ('yesterday_','x','admin',$0,date('now','localtime','-1 day'))", board);
         forum.Db("INSERT INTO online (username,boardid) VALUES ('客人',$0)", board);
+        forum.Db("UPDATE forum_3 SET f3_replyname='<i>r</i>' WHERE f3_motif='topic12_'");
         var browser = new Browser(forum);
         string url = "maintable.aspx?f2_id=" + board;
         string first = browser.Get(url);
@@ -87,6 +88,7 @@ public class StartTests(ForumFixture forum)
         Assert.True(first.IndexOf("topic2_") < first.IndexOf("topic12_"), "the pinned topic comes first");
         Assert.True(first.IndexOf("topic12_") < first.IndexOf("topic11_"), "then the latest");
         Assert.DoesNotContain("topic1_", first);
+        Assert.Contains("&lt;i&gt;r&lt;/i&gt;</a>", first);
         string target = Regex.Match(first, @"__doPostBack\('([^']+)','2'\)").Groups[1].Value;
         string second = browser.PostBack(url, first, target, "2");
         Assert.Contains("topic1_", second);
