@@ -126,6 +126,8 @@ namespace sellarex
 			myCommand2.SelectCommand.Parameters.AddWithValue("?", System.Convert.ToInt32(Request.QueryString["f3_id"]));
 			myCommand2.Fill(dsPending,"forum_3");
 			Page.DataBind();
+			if (dsPending.Tables[0].Rows.Count==0)
+				Response.Redirect("index.aspx");
 			powerjudge=System.Convert.ToInt32(dsPending.Tables[0].Rows[0]["f3_sy"]);
 			powername=System.Convert.ToString(dsPending.Tables[0].Rows[0]["f3_name"]);
 			f3title=System.Convert.ToString(dsPending.Tables[0].Rows[0]["f3_motif"]);
@@ -149,6 +151,8 @@ namespace sellarex
 			
 			
 			System.Data.OleDb.OleDbDataReader dr=cmd.ExecuteReader();
+			try
+			{
 			if (!dr.Read() && usergrade!=1)
 			{
 				Response.Redirect("power_error.aspx");
@@ -160,7 +164,12 @@ namespace sellarex
 				Response.Redirect("power_error.aspx");
 				return;
 			}
-			cmd.Connection.Close();
+			}
+			finally
+			{
+				dr.Close();
+				cmd.Connection.Close();
+			}
 			//当动作参数存在时，数据库动态sql语句构造
 			if (System.Convert.ToString(Request.QueryString["action"])=="action")
 			{

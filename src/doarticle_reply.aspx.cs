@@ -64,6 +64,8 @@ namespace sellarex
 			daPending.SelectCommand.Parameters.Add("@f4_id",OleDbType.Integer).Value=Request.QueryString["f4_id"];
 			daPending.Fill(dsPending, "forum_4");
 			DataBind();	
+			if (dsPending.Tables[0].Rows.Count==0)
+				Response.Redirect("index.aspx");
 			powerjudge=System.Convert.ToInt32(dsPending.Tables[0].Rows[0]["f4_sy1"]);  
 			powername=System.Convert.ToString(dsPending.Tables[0].Rows[0]["f4_name"]); 
 
@@ -71,7 +73,6 @@ namespace sellarex
 			dsuser=new DataSet(); 
 			cmd=new System.Data.OleDb.OleDbCommand("select umf2_id from user_f2 where umf2_id="+powerjudge+" and um_name=?" , conn); 
 			cmd.Parameters.Add("@um_name",OleDbType.VarWChar).Value=Request.Cookies["jusername"].Value;
-			cmd.Connection.Open();
 			//取得作者积分等级
 			sql1="SELECT u_grade,u_user from userinfo  WHERE u_user =?";
 			dsPending1=new DataSet(); 	
@@ -80,7 +81,11 @@ namespace sellarex
 			daPending1.Fill(dsPending1, "userinfo");
 			DataBind();	
 			powergrade=System.Convert.ToInt32(System.Convert.ToString(dsPending1.Tables[0].Rows[0]["u_grade"]));
-			bool fals1 = cmd.ExecuteReader().Read();
+			cmd.Connection.Open();
+			System.Data.OleDb.OleDbDataReader dr=cmd.ExecuteReader();
+			bool fals1 = dr.Read();
+			dr.Close();
+			cmd.Connection.Close();
 			//判别是否为作者
   			if (powername!=Request.Cookies["jusername"].Value)
 			{
@@ -94,7 +99,6 @@ namespace sellarex
 					Response.Redirect("power_error.aspx");	
 				}			
 			}
-			cmd.Connection.Close();
 			if(Convert.ToString(Request.QueryString["action"])=="action")
 			{				
 				string content;
@@ -124,8 +128,11 @@ namespace sellarex
 				{
 					OleDbsqluser="update userinfo set u_fenshu=u_fenshu+(?),u_money=u_money+(?) where u_user=? ";
 					cmd7=new System.Data.OleDb.OleDbCommand(OleDbsqluser,conn); 
-					cmd7.Parameters.Add("@dofenshu",OleDbType.Integer).Value=Request.QueryString["dofenshu"];
-					cmd7.Parameters.Add("@domoney",OleDbType.Integer).Value=Request.QueryString["domoney"];
+					int dofenshu,domoney;
+					int.TryParse(Request.QueryString["dofenshu"], out dofenshu);
+					int.TryParse(Request.QueryString["domoney"], out domoney);
+					cmd7.Parameters.Add("@dofenshu",OleDbType.Integer).Value=dofenshu;
+					cmd7.Parameters.Add("@domoney",OleDbType.Integer).Value=domoney;
 					cmd7.Parameters.Add("@u_user",OleDbType.VarWChar).Value=powername;
 					userscore=Convert.ToString(Request.QueryString["dofenshu"]);
 					usermoney=Convert.ToString(Request.QueryString["domoney"]);

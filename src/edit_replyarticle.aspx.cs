@@ -56,6 +56,8 @@ namespace sellarex
 			daPending4.SelectCommand.Parameters.Add("@f3_id",OleDbType.Integer).Value=Request.QueryString["f3_id"];
 			daPending4.Fill(dsPending2, "forum_3");
 			DataBind();	
+			if (dsPending.Tables[0].Rows.Count==0 || dsPending2.Tables[0].Rows.Count==0)
+				Response.Redirect("index.aspx");
 			f3title=System.Convert.ToString(dsPending2.Tables[0].Rows[0]["f3_motif"]);
 
 
@@ -67,7 +69,6 @@ namespace sellarex
 			dsuser=new DataSet(); 
 			cmd=new System.Data.OleDb.OleDbCommand("select umf2_id from user_f2 where umf2_id="+powerjudge+" and um_name=?" , conn); 
 			cmd.Parameters.Add("@um_name",OleDbType.VarWChar).Value=Request.Cookies["jusername"].Value;
-			cmd.Connection.Open();
 			sql1="SELECT u_grade,u_user from userinfo  WHERE u_user =?";
 			dsPending1=new DataSet(); 	
 			System.Data.OleDb.OleDbDataAdapter daPending1=new OleDbDataAdapter(sql1,conn);
@@ -75,7 +76,11 @@ namespace sellarex
 			daPending1.Fill(dsPending1, "userinfo");
 			DataBind();	
 			powergrade=System.Convert.ToInt32(System.Convert.ToString(dsPending1.Tables[0].Rows[0]["u_grade"]));
-			bool fals1 = cmd.ExecuteReader().Read();
+			cmd.Connection.Open();
+			System.Data.OleDb.OleDbDataReader dr=cmd.ExecuteReader();
+			bool fals1 = dr.Read();
+			dr.Close();
+			cmd.Connection.Close();
   			if (powername!=Request.Cookies["jusername"].Value)
 			{
 				if ( (!fals1) && Convert.ToString(Request.Cookies["jpower"].Value)!="1")
@@ -88,7 +93,6 @@ namespace sellarex
 					Response.Redirect("power_error.aspx");	
 				}			
 			}
-			cmd.Connection.Close();
 
 		}
 

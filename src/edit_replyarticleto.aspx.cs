@@ -70,6 +70,8 @@ namespace sellarex
 			daPending.SelectCommand.Parameters.Add("@f4_id",OleDbType.Integer).Value=Request.Form["f4_id"];
 			daPending.Fill(dsPending, "forum_4");
 			DataBind();	
+			if (dsPending.Tables[0].Rows.Count==0)
+				Response.Redirect("index.aspx");
 			powerjudge=System.Convert.ToInt32(dsPending.Tables[0].Rows[0]["f4_sy1"]);  
 			powername=System.Convert.ToString(dsPending.Tables[0].Rows[0]["f4_name"]); 
 
@@ -77,7 +79,6 @@ namespace sellarex
 			dsuser=new DataSet();
 			cmd=new System.Data.OleDb.OleDbCommand("select umf2_id from user_f2 where umf2_id="+powerjudge+" and um_name=?" , conn); 
 			cmd.Parameters.Add("@um_name",OleDbType.VarWChar).Value=Request.Cookies["jusername"].Value;
-			cmd.Connection.Open();
 			sql1="SELECT u_grade,u_user from userinfo  WHERE u_user =?";
 			dsPending1=new DataSet(); 	
 			System.Data.OleDb.OleDbDataAdapter daPending1=new OleDbDataAdapter(sql1,conn);
@@ -85,7 +86,11 @@ namespace sellarex
 			daPending1.Fill(dsPending1, "userinfo");
 			DataBind();	
 			powergrade=System.Convert.ToInt32(System.Convert.ToString(dsPending1.Tables[0].Rows[0]["u_grade"]));
-			bool fals1 = cmd.ExecuteReader().Read();
+			cmd.Connection.Open();
+			System.Data.OleDb.OleDbDataReader dr=cmd.ExecuteReader();
+			bool fals1 = dr.Read();
+			dr.Close();
+			cmd.Connection.Close();
   			if (powername!=Request.Cookies["jusername"].Value)
 			{
 				if ( (!fals1) && Convert.ToString(Request.Cookies["jpower"].Value)!="1")
@@ -98,7 +103,6 @@ namespace sellarex
 					Response.Redirect("power_error.aspx");	
 				}			
 			}
-			cmd.Connection.Close();
 
 			////判别修改者
  			if (powername!=Request.Cookies["jusername"].Value)

@@ -136,6 +136,9 @@ public class PostingTests(ForumFixture forum)
         admin.Get($"doarticle_reply.aspx?type=12&f4_id={reply}&f2_id={board}&action=action&title=spam&content=&checkbox=checkbox");
         Assert.Equal($"/doarticle_closeto.aspx?f2_id={board}", admin.Url);
         Assert.Equal(0L, forum.Db("SELECT count(*) FROM forum_4 WHERE f4_id=$0", reply));
+        long unscored = forum.Reply(board, topic, author, "another bad reply");
+        admin.Get($"doarticle_reply.aspx?type=12&f4_id={unscored}&f2_id={board}&action=action&title=spam&content=&dofenshu=&domoney=");
+        Assert.Equal($"/doarticle_closeto.aspx?f2_id={board}", admin.Url);
     }
 
     [Fact]
