@@ -48,7 +48,7 @@ namespace sellarex
 			if (myFile.PostedFile != null)//判断是否输入了地址
 			{
 				string mstr = myFile.PostedFile.FileName;//得到文件的路径和文件名
-				strFileExt = System.IO.Path.GetExtension(mstr).ToString();//得到文件的扩展名
+				strFileExt = System.IO.Path.GetExtension(mstr).ToString().ToLower();//得到文件的扩展名
 				filelength=Convert.ToInt32(myFile.PostedFile.ContentLength.ToString());//得到文件的大小
 				//取得文件上传客户端的文件系统位置 
 

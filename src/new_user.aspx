@@ -10,8 +10,8 @@
 <tr><th>用户名</th><th>等级</th><th>发帖</th><th>Email</th><th>主页</th><th>QQ</th></tr>
 <asp:Repeater id="Repeater1" runat="server">
 <ItemTemplate>
-<tr><td><a href="user_infor.aspx?u_user=<%# Eval("u_User") %>"><%# Eval("u_User") %></a></td>
-<td><%# Eval("g_name") %></td><td><%# Eval("u_post") %></td><td><%# Eval("u_Email") %></td>
+<tr><td><a href="user_infor.aspx?u_user=<%# Server.UrlEncode(Eval("u_User").ToString()) %>"><%# Server.HtmlEncode(Eval("u_User").ToString()) %></a></td>
+<td><%# Eval("g_name") %></td><td><%# Eval("u_post") %></td><td><%# Server.HtmlEncode(Eval("u_Email").ToString()) %></td>
 <td><%# judgehomepageerply(Eval("u_Homepage")) %></td><td><%# judgeq(Eval("u_Oicq")) %></td></tr>
 </ItemTemplate>
 </asp:Repeater>

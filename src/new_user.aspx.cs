@@ -28,14 +28,14 @@ namespace sellarex
 			if((string)homepage1 == "http://")
 				return "没有";
 			else
-				return "<a href="+homepage1+" target=_blank><font color=red>访问</font></a>";
+				return "<a href=\""+HttpUtility.HtmlAttributeEncode((string)homepage1)+"\" target=_blank><font color=red>访问</font></a>";
 		}
 		public string judgeq(object homepage2)
 		{
 			if((string)homepage2 == "0")
 				return "没有";
 			else
-				return "<a href=http://friend.qq.com/cgi-bin/friend/user_show_info?ln="+homepage2+" target=_blank>"+homepage2+"</a>";
+				return "<a href=http://friend.qq.com/cgi-bin/friend/user_show_info?ln="+HttpUtility.UrlEncode((string)homepage2)+" target=_blank>"+HttpUtility.HtmlEncode((string)homepage2)+"</a>";
 		}
 		private void Page_Load(object sender, System.EventArgs e)
 		{

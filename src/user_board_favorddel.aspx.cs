@@ -41,7 +41,8 @@ namespace sellarex
 			dsPending = new DataSet();
 			OleDbDataAdapter myCommand = new OleDbDataAdapter(sql, conn);
 			myCommand.Fill(dsPending, "favor");
-			judgeuser = Convert.ToString(dsPending.Tables[0].Rows[0]["a_syuser"]);
+			if(dsPending.Tables[0].Rows.Count > 0)
+				judgeuser = Convert.ToString(dsPending.Tables[0].Rows[0]["a_syuser"]);
 
 			if(judgeuser == usercookies)
 				cmd = new OleDbCommand(OleDbsql,conn);

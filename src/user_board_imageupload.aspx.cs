@@ -86,7 +86,7 @@ namespace sellarex
 				
 				//检查文件是否存在或者为空文件
 				string strValue = this.myFile.PostedFile.FileName;
-				strFileExt = System.IO.Path.GetExtension(strValue).ToString();
+				strFileExt = System.IO.Path.GetExtension(strValue).ToString().ToLower();
 				filelength=Convert.ToInt32(myFile.PostedFile.ContentLength.ToString());
 				string serverFile=Server.MapPath("./webdesign/userupload");
 				string path = myFile.PostedFile.FileName;

@@ -44,6 +44,8 @@ namespace sellarex
 			{ usercookies = Request.Cookies["jusername"].Value; }
 			else
 			{Response.Redirect("logine.aspx");}    
+			if (Request.HttpMethod!="POST")//未提交资料表单则不修改
+				Response.Redirect("user_board_inforup.aspx");
 			//数据库添加记录语句
 			StringBuilder sb=new StringBuilder();
 			ArrayList aryP=new ArrayList();

@@ -85,6 +85,11 @@ namespace sellarex
 				{conn.Close();}
 				if (b)
 				{}
+				else
+				{
+					showinfor="密码修改失败";
+					showinfor1="<b>操作失败</b><br><br><li> 您的密码未能修改</li>";
+				}
 			}
 			
 			else

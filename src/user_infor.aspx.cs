@@ -48,6 +48,8 @@ namespace sellarex
 			OleDbDataAdapter odpConn  = new OleDbDataAdapter(sql,conn);//访问查询接口
 			odpConn.SelectCommand.Parameters.Add(new OleDbParameter("@u_user", Request.QueryString["u_user"]));
 			odpConn.Fill(dsPending,"userinfo");  //填充数据集
+			if (dsPending.Tables[0].Rows.Count==0)
+				Response.Redirect("index.aspx");
 			this.Page.DataBind();////绑定数据集
 		// 发表话题
 			DataSet myArticleDS = new DataSet();

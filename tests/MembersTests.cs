@@ -29,10 +29,10 @@ public class MembersTests(ForumFixture forum)
         for (int i = 0; i < 10; i++)
             forum.AddUser("filler");
         string linked = forum.AddUser("linked");
-        forum.Db("UPDATE userinfo SET u_Homepage='http://linked.example.cn', u_Oicq='12345', u_post=100000 WHERE u_User=$0", linked);
+        forum.Db("UPDATE userinfo SET u_Homepage='http://linked.example.cn/?q=<b>', u_Oicq='12345', u_post=100000 WHERE u_User=$0", linked);
         var browser = forum.LoggedIn(plain);
         string first = browser.Get("new_user.aspx?user=u_id");
-        Assert.Matches(linked + "</a></td>\\s*<td>新手上路</td><td>100000</td><td></td>\\s*<td><a href=http://linked.example.cn target=_blank><font color=red>访问</font></a></td><td><a href=[^>]*ln=12345 target=_blank>12345</a></td>", first);
+        Assert.Matches(linked + "</a></td>\\s*<td>新手上路</td><td>100000</td><td></td>\\s*<td><a href=\"http://linked.example.cn/\\?q=&lt;b>\" target=_blank><font color=red>访问</font></a></td><td><a href=[^>]*ln=12345 target=_blank>12345</a></td>", first);
         Assert.DoesNotContain(plain, first);
         string target = Regex.Match(first, @"__doPostBack\('([^']+)','2'\)").Groups[1].Value;
         Assert.Matches(plain + "</a></td>\\s*<td>新手上路</td><td>0</td><td></td>\\s*<td>没有</td><td>没有</td>", browser.PostBack("new_user.aspx?user=u_id", first, target, "2"));
@@ -47,11 +47,14 @@ public class MembersTests(ForumFixture forum)
         forum.Topic(board, user, "profiled topic");
         forum.Db("INSERT INTO user_f2 (umf2_id,um_name) VALUES ($0,$1)", board, user);
         forum.Db("UPDATE userinfo SET u_post=4, u_postdel=1 WHERE u_User=$0", user);
-        string html = forum.LoggedIn(forum.AddUser("visitor")).Get("user_infor.aspx?u_user=" + user);
+        var visitor = forum.LoggedIn(forum.AddUser("visitor"));
+        string html = visitor.Get("user_infor.aspx?u_user=" + user);
         Assert.Contains("<td>新手上路</td>", html);
         Assert.Contains("profiled topic", html);
         Assert.Contains($"<a href=\"maintable.aspx?f2_id={board}\">版块 {board} 版主</a>", html);
         Assert.Contains("<td>25%</td>", html);
+        visitor.Get("user_infor.aspx?u_user=nobody-here");
+        Assert.Equal("/index.aspx", visitor.Url);
     }
 
     [Fact]

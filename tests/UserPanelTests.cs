@@ -72,6 +72,8 @@ public class UserPanelTests(ForumFixture forum)
         long favourite = (long)forum.Db("SELECT a_id FROM favor WHERE a_syuser=$0", user);
         browser.Get("user_board_favorddel.aspx?a_id=" + favourite);
         Assert.DoesNotContain("worth keeping", browser.Get("user_board_favord.aspx"));
+        browser.Get("user_board_favorddel.aspx?a_id=" + favourite);
+        Assert.Equal("/index.aspx", browser.Url);
     }
 
     [Fact]
@@ -100,6 +102,7 @@ public class UserPanelTests(ForumFixture forum)
         browser.Post("user_board_inforupdo.aspx", "umale", "女", "uemail", "new@example.cn", "uaddress", "Beijing", "uoicq", "12345",
             "uicq", "", "uopp", "teacher", "uhome", "http://example.cn", "usign", "hi");
         Assert.Equal("/user_board_inforupdo.aspx", browser.Url);
+        browser.Get("user_board_inforupdo.aspx");
         string html = browser.Get("user_board_inforup.aspx");
         Assert.Contains("new@example.cn", html);
         Assert.Contains("value=\"女\" checked", html);
