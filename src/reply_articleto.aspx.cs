@@ -121,11 +121,8 @@ namespace sellarex
 			sum3 = Convert.ToInt32(dsPending3.Tables[0].Rows[0]["sum3"]);//当日统计已随回复加一
 			sum4 = Convert.ToInt32(dsPending3.Tables[0].Rows[0]["sum4"]);
 			sum5 = sum1 + sum2;
-			System.IO.StreamWriter FSdata;//定义流文件写入状态为sfdata
 			lock(Application)
-			{
-			FSdata = new System.IO.StreamWriter(Server.MapPath("Writerfile1.aspx"),false,System.Text.Encoding.GetEncoding("gb2312"));
-			try	
+			using(System.IO.StreamWriter FSdata = new System.IO.StreamWriter(Server.MapPath("Writerfile1.aspx"),false,System.Text.Encoding.GetEncoding("gb2312")))//定义流文件写入状态为sfdata
 			{
 				FSdata.Write("<table width='100%' border='0' cellspacing='0' cellpadding='0'>");
 				FSdata.WriteLine("<tr> ");
@@ -138,12 +135,6 @@ namespace sellarex
 				FSdata.Write("</tr>");
 				FSdata.Write("</table>");
 				FSdata.Close();//写入关闭
-			}
-			finally
-			{
-				if(FSdata != null)
-					((IDisposable)FSdata).Dispose();
-			}		
 			}
 			conn.Close();
 			#endregion
