@@ -54,8 +54,8 @@ namespace sellarex
 			{
 				string towriter;
 				string towritert;
-				towriter=string.Concat("",Request.Form["jcontent"],"");
-				towritert=string.Concat("",Request.Form["jtitle"],"");
+				towriter=""+Request.Form["jcontent"]+"";
+				towritert=""+Request.Form["jtitle"]+"";
 				userjudge2 = System.Text.Encoding.Default.GetByteCount(towriter);
 				userjudge3 = System.Text.Encoding.Default.GetByteCount(towritert);
 				if(userjudge2<=1000&&userjudge3<=50&&userjudge2!=0&&userjudge3!=0)

@@ -54,7 +54,7 @@ namespace sellarex
 		{
 			// 在此处放置用户代码以初始化页面
 			string titlepp;
-			titlepp=string.Concat("",Request.QueryString["title"],"");
+			titlepp=""+Request.QueryString["title"]+"";
 			titlejudge = System.Text.Encoding.Default.GetByteCount(titlepp);
 			if(Request.Cookies["jusername"]!=null)
 				usercookies=Request.Cookies["jusername"].Value;
