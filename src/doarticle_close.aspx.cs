@@ -146,8 +146,7 @@ namespace sellarex
 			myCommand3.SelectCommand.Parameters.AddWithValue("?", powername);
 			myCommand3.Fill(dsPending1,"userinfo");
 			Page.DataBind();
-			string gradetext=System.Convert.ToString(dsPending1.Tables[0].Rows[0]["u_grade"]);
-			powergrade=System.Convert.ToInt32(gradetext);
+			powergrade=System.Convert.ToInt32(System.Convert.ToString(dsPending1.Tables[0].Rows[0]["u_grade"]));
 			
 			
 			System.Data.OleDb.OleDbDataReader dr=cmd.ExecuteReader();

@@ -104,8 +104,6 @@ namespace sellarex
 				usercook=Request.Cookies["jhidden"].Value;
 			//计算本版块当前在线人数
 			conn = new System.Data.OleDb.OleDbConnection(System.Configuration.ConfigurationSettings.AppSettings["cnFriends.ConnectionString"]);
-
-			conn = new System.Data.OleDb.OleDbConnection(System.Configuration.ConfigurationSettings.AppSettings["cnFriends.ConnectionString"]);
 			System.Data.OleDb.OleDbCommand cmdpower= new System.Data.OleDb.OleDbCommand("select count(id) from online where username='客人' and boardid=?",conn);
 			cmdpower.Parameters.Add("@boardid",System.Data.OleDb.OleDbType.Integer).Value=Request.QueryString["f2_id"];
 			System.Data.OleDb.OleDbCommand cmdpower2= new System.Data.OleDb.OleDbCommand("select count(id) from online where username<>'客人' and boardid=?",conn);

@@ -28,12 +28,10 @@ namespace sellarex
 		
 		public int JudgeImage( object o)//判断新帖标记
 		{if ((int)o==0)
-		{int intP_url=111;
-			return intP_url;
+		{return 111;
 		}
 			else
-			{int intP_url=112;
-			return intP_url;}
+			{return 112;}
 		}
 
 		private void Page_Load(object sender, System.EventArgs e)
