@@ -83,13 +83,13 @@ namespace sellarex
 			powergrade=System.Convert.ToInt32(System.Convert.ToString(dsPending1.Tables[0].Rows[0]["u_grade"]));
 			cmd.Connection.Open();
 			System.Data.OleDb.OleDbDataReader dr=cmd.ExecuteReader();
-			bool fals1 = dr.Read();
+			bool ismoderator = dr.Read();
 			dr.Close();
 			cmd.Connection.Close();
 			//判别是否为作者
   			if (powername!=Request.Cookies["jusername"].Value)
 			{
-				if ( (!fals1) && Convert.ToString(Request.Cookies["jpower"].Value)!="1")
+				if ( (!ismoderator) && Convert.ToString(Request.Cookies["jpower"].Value)!="1")
 				{
 					Response.Redirect("power_error.aspx");	
 				}

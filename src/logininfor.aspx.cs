@@ -16,7 +16,7 @@ namespace sellarex
 		protected System.Data.OleDb.OleDbCommand cmd4;
 		protected System.Data.OleDb.OleDbConnection conn;
 		protected string OleDbSqlforum;
-		public int Command3__mmstr3;
+		public int scoregrade;
 		public System.Data.DataSet dsuser;
 
 		private void Page_Load(object sender, System.EventArgs e)
@@ -27,29 +27,29 @@ namespace sellarex
 			myCommand4.SelectCommand.Parameters.Add("@u_User", System.Data.OleDb.OleDbType.VarWChar).Value=Request.Cookies["jusername"].Value;
 			myCommand4.Fill(dsuser, "userinfo");
 			if(Convert.ToInt32(dsuser.Tables[0].Rows[0]["u_fenshu"])<100)
-				Command3__mmstr3=12;		
+				scoregrade=12;		
 			if(Convert.ToInt32(dsuser.Tables[0].Rows[0]["u_fenshu"])>99 && Convert.ToInt32(dsuser.Tables[0].Rows[0]["u_fenshu"])<200)
-				Command3__mmstr3=11;
+				scoregrade=11;
 			if(Convert.ToInt32(dsuser.Tables[0].Rows[0]["u_fenshu"])>199 && Convert.ToInt32(dsuser.Tables[0].Rows[0]["u_fenshu"])<300)
-				Command3__mmstr3=10;
+				scoregrade=10;
 			if(Convert.ToInt32(dsuser.Tables[0].Rows[0]["u_fenshu"])>299 && Convert.ToInt32(dsuser.Tables[0].Rows[0]["u_fenshu"])<400)
-				Command3__mmstr3=9;
+				scoregrade=9;
 			if(Convert.ToInt32(dsuser.Tables[0].Rows[0]["u_fenshu"])>399 && Convert.ToInt32(dsuser.Tables[0].Rows[0]["u_fenshu"])<500)
-				Command3__mmstr3=8;
+				scoregrade=8;
 			if(Convert.ToInt32(dsuser.Tables[0].Rows[0]["u_fenshu"])>499 && Convert.ToInt32(dsuser.Tables[0].Rows[0]["u_fenshu"])<600)
-				Command3__mmstr3=7;
+				scoregrade=7;
 			if(Convert.ToInt32(dsuser.Tables[0].Rows[0]["u_fenshu"])>599 && Convert.ToInt32(dsuser.Tables[0].Rows[0]["u_fenshu"])<900)
-				Command3__mmstr3=6;
+				scoregrade=6;
 			if(Convert.ToInt32(dsuser.Tables[0].Rows[0]["u_fenshu"])>899 && Convert.ToInt32(dsuser.Tables[0].Rows[0]["u_fenshu"])<1500)
-				Command3__mmstr3=5;
+				scoregrade=5;
 			if(Convert.ToInt32(dsuser.Tables[0].Rows[0]["u_fenshu"])>1499 && Convert.ToInt32(dsuser.Tables[0].Rows[0]["u_fenshu"])<2000)
-				Command3__mmstr3=4;
+				scoregrade=4;
 			if(Convert.ToInt32(dsuser.Tables[0].Rows[0]["u_fenshu"])>1999 && Convert.ToInt32(dsuser.Tables[0].Rows[0]["u_fenshu"])<1111111)
-				Command3__mmstr3=3;
+				scoregrade=3;
 			if(Convert.ToInt32(dsuser.Tables[0].Rows[0]["u_grade"])!=1 && Convert.ToInt32(dsuser.Tables[0].Rows[0]["u_grade"])!=2)
 				this.OleDbSqlforum="update [userinfo] set u_fenshu=u_fenshu+1,"+
 					"u_getip='"+Request.UserHostAddress+"',u_lastime='"+System.DateTime.Now+"',"+
-					"u_loginnum=u_loginnum+1,u_grade="+Command3__mmstr3+""+
+					"u_loginnum=u_loginnum+1,u_grade="+scoregrade+""+
 					" where u_User=?";
 			else
 				this.OleDbSqlforum="update [userinfo] set u_fenshu=u_fenshu+1,"+

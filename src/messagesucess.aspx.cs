@@ -49,8 +49,8 @@ namespace sellarex
 			cmduser.Parameters.Add("@u_user",System.Data.OleDb.OleDbType.VarWChar).Value=Convert.ToString(Request.Form["jtake"]);
 			dsuser=new DataSet();
 			cmduser.Connection.Open();
-			System.Data.OleDb.OleDbDataReader y=cmduser.ExecuteReader();
-			if(y.Read())
+			System.Data.OleDb.OleDbDataReader dr=cmduser.ExecuteReader();
+			if(dr.Read())
 			{
 				string towriter;
 				string towritert;

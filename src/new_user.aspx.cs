@@ -30,12 +30,12 @@ namespace sellarex
 			else
 				return "<a href=\""+HttpUtility.HtmlAttributeEncode((string)homepage1)+"\" target=_blank><font color=red>访问</font></a>";
 		}
-		public string judgeq(object homepage2)
+		public string judgeq(object oicq)
 		{
-			if((string)homepage2 == "0")
+			if((string)oicq == "0")
 				return "没有";
 			else
-				return "<a href=http://friend.qq.com/cgi-bin/friend/user_show_info?ln="+HttpUtility.UrlEncode((string)homepage2)+" target=_blank>"+HttpUtility.HtmlEncode((string)homepage2)+"</a>";
+				return "<a href=http://friend.qq.com/cgi-bin/friend/user_show_info?ln="+HttpUtility.UrlEncode((string)oicq)+" target=_blank>"+HttpUtility.HtmlEncode((string)oicq)+"</a>";
 		}
 		private void Page_Load(object sender, System.EventArgs e)
 		{
