@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Forum.Tests;
 
-// Jobs 15, 16 and 25 to 28: member list, profile, uploads, admin login and the pages without code.
+// Member list, profile, uploads, admin login and the pages without code.
 [Collection("forum")]
 public class MembersTests(ForumFixture forum)
 {

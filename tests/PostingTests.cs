@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Forum.Tests;
 
-// Jobs 2 and 7 to 14: registering, posting, replying, editing, moderating, searching and board statistics.
+// Registering, posting, replying, editing, moderating, searching and board statistics.
 [Collection("forum")]
 public class PostingTests(ForumFixture forum)
 {

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Forum.Tests;
 
-// Jobs 1, 3, 4, 5 and 6: the home page, logging in and out, invisibility and a board's topic list.
+// The home page, logging in and out, invisibility and a board's topic list.
 [Collection("forum")]
 public class StartTests(ForumFixture forum)
 {

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Forum.Tests;
 
-// Jobs 17 to 24: the user panel, messages, favourites, my topics, profile and password.
+// The user panel, messages, favourites, my topics, profile and password.
 [Collection("forum")]
 public class UserPanelTests(ForumFixture forum)
 {
